@@ -1,0 +1,9 @@
+using UnityEngine;
+using Newtonsoft.Json;
+
+public class GroupItemModel : ItemModel
+{
+	public GroupItemModel() : base()
+	{
+	}
+}

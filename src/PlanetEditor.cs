@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PlanetEditor : MonoBehaviour {
+
+	void FixedUpdate () {
+		transform.renderer.sharedMaterial.SetFloat("_colorIntensity", 1f);
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PlanetGravityEditor : MonoBehaviour {
+
+	void FixedUpdate () {
+        SendMessage("adjustValues");
+	}
+}
