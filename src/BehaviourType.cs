@@ -1,0 +1,6 @@
+public enum BehaviourType : uint
+{
+	translate,
+	rotate,
+	wait
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MenuStar : MonoBehaviour
+{
+	public SpriteColorAdjuster spriteAdjuster;
+}

@@ -1,0 +1,6 @@
+public enum PlanetMode
+{
+	sinus,
+	striped,
+	perlin
+}
