@@ -404,7 +404,7 @@ public class GameController : MonoBehaviour
 
 	private void createItems(List<ItemModel> items, Transform parent)
 	{
-		LevelItems levelItems = new LevelItems();
+		LevelItems levelItems = GameModel.Instance.currentLevelItems;
 		foreach (ItemModel item in items)
 		{
 			GameObject gameObject = null;
