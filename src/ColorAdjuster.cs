@@ -4,9 +4,15 @@ public abstract class ColorAdjuster : MonoBehaviour
 {
 	int tweenId = -1;
 
-	protected abstract float getAlpha();
+	// the colour whose alpha this adjuster fades
+	protected abstract Color color { get; set; }
 
-	public abstract void adjustColor(float value);
+	public void adjustColor(float value)
+	{
+		Color c = color;
+		c.a = value;
+		color = c;
+	}
 
 	public LTDescr show(float duration, float delay)
 	{
@@ -21,7 +27,7 @@ public abstract class ColorAdjuster : MonoBehaviour
 	public LTDescr showWithValue(float value, float duration, float delay = 0f)
 	{
 		cancelFade();
-		LTDescr descr = LeanTween.value(gameObject, adjustColor, getAlpha(), value, duration).setDelay(delay).setUseEstimatedTime(true);
+		LTDescr descr = LeanTween.value(gameObject, adjustColor, color.a, value, duration).setDelay(delay).setUseEstimatedTime(true);
 		tweenId = descr.uniqueId;
 		return descr;
 	}

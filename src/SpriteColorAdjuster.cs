@@ -7,15 +7,9 @@ public class SpriteColorAdjuster : ColorAdjuster
 		return GetComponent<tk2dSprite>();
 	}
 
-	protected override float getAlpha()
+	protected override Color color
 	{
-		return getSprite().color.a;
-	}
-
-	public override void adjustColor(float value)
-	{
-		Color color = getSprite().color;
-		color.a = value;
-		getSprite().color = color;
+		get { return getSprite().color; }
+		set { getSprite().color = value; }
 	}
 }

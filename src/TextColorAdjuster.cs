@@ -7,15 +7,9 @@ public class TextColorAdjuster : ColorAdjuster
 		return GetComponent<tk2dTextMesh>();
 	}
 
-	protected override float getAlpha()
+	protected override Color color
 	{
-		return getTextMesh().color.a;
-	}
-
-	public override void adjustColor(float value)
-	{
-		Color color = getTextMesh().color;
-		color.a = value;
-		getTextMesh().color = color;
+		get { return getTextMesh().color; }
+		set { getTextMesh().color = value; }
 	}
 }

@@ -2,15 +2,9 @@ using UnityEngine;
 
 public class TextureColorAdjuster : ColorAdjuster
 {
-	protected override float getAlpha()
+	protected override Color color
 	{
-		return renderer.material.color.a;
-	}
-
-	public override void adjustColor(float value)
-	{
-		Color color = renderer.material.color;
-		color.a = value;
-		renderer.material.color = color;
+		get { return renderer.material.color; }
+		set { renderer.material.color = value; }
 	}
 }
