@@ -32,7 +32,7 @@ namespace UnityEngine
         static List<Object> destroyQueue = new List<Object>();
         internal class Inv { public MonoBehaviour b; public string m; public float t; }
         internal static List<Inv> invokes = new List<Inv>();
-        internal class Co { public MonoBehaviour b; public Stack<IEnumerator> s = new Stack<IEnumerator>(); public object wait; public float until; public int frame; public Coroutine handle = new Coroutine(); }
+        internal class Co { public MonoBehaviour b; public IEnumerator e; public int frame; }
         internal static List<Co> coroutines = new List<Co>();
         static float fixedAccum;
 
@@ -236,49 +236,28 @@ namespace UnityEngine
 
         internal static Coroutine StartCo(MonoBehaviour b, IEnumerator e)
         {
-            var co = new Co { b = b };
-            co.s.Push(e);
-            Step(co);
-            if (!co.handle.done) coroutines.Add(co);
-            return co.handle;
+            var co = new Co { b = b, e = e };
+            if (Step(co)) coroutines.Add(co);
+            return new Coroutine();
         }
 
-        static void Step(Co co)
+        // runs a coroutine to its next yield; false when it has ended
+        static bool Step(Co co)
         {
-            while (true)
-            {
-                var e = co.s.Peek();
-                bool more;
-                try { more = e.MoveNext(); }
-                catch (Exception ex) { Error(ex); more = false; co.s.Clear(); }
-                if (!more)
-                {
-                    if (co.s.Count > 0) co.s.Pop();
-                    if (co.s.Count == 0) { co.handle.done = true; return; }
-                    continue;
-                }
-                if (e.Current is IEnumerator sub) { co.s.Push(sub); continue; }
-                co.wait = e.Current; co.frame = Time.frameCount;
-                if (co.wait is WaitForSeconds w) co.until = Time.time + w.s;
-                return;
-            }
+            co.frame = Time.frameCount;
+            try { return co.e.MoveNext(); }
+            catch (Exception ex) { Error(ex); return false; }
         }
 
+        // "yield return null" resumes next frame, WaitForEndOfFrame after this frame's OnGUI
         static void RunCoroutines(bool endOfFrame)
         {
             foreach (var co in coroutines.ToArray())
             {
-                if (co.handle.done) continue;
-                if (co.b.destroyed || !co.b.gameObject.activeInHierarchy) { co.handle.done = true; continue; }
-                bool eof = co.wait is WaitForEndOfFrame, due;
-                if (endOfFrame) due = eof;
-                else if (eof) due = false;
-                else if (co.wait is WaitForSeconds) due = Time.time >= co.until - 1e-5f;
-                else if (co.wait is Coroutine c) due = c.done;
-                else due = co.frame < Time.frameCount;
-                if (due) Step(co);
+                if (co.b.destroyed || !co.b.gameObject.activeInHierarchy) { coroutines.Remove(co); continue; }
+                bool eof = co.e.Current is WaitForEndOfFrame;
+                if (eof == endOfFrame && (eof || co.frame < Time.frameCount) && !Step(co)) coroutines.Remove(co);
             }
-            coroutines.RemoveAll(c => c.handle.done);
         }
 
         static void RunInvokes()

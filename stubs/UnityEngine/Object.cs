@@ -266,8 +266,7 @@ namespace UnityEngine
 
     public class YieldInstruction { }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForSeconds : YieldInstruction { internal float s; public WaitForSeconds(float seconds) { s = seconds; } }
-    public sealed class Coroutine : YieldInstruction { internal bool done; }
+    public sealed class Coroutine : YieldInstruction { }
 
     public class MonoBehaviour : Behaviour
     {
