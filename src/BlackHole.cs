@@ -27,9 +27,6 @@ public class BlackHole : MonoBehaviour
 
 	public void turnOnSound(float fade)
 	{
-		if (audio == null)
-			return;
-
 		if (!audio.isPlaying)
 		{
 			audio.volume = 0f;
@@ -40,8 +37,7 @@ public class BlackHole : MonoBehaviour
 
 	public void turnOffSound(float fade)
 	{
-		if (audio != null)
-			fadeSound(0f, fade);
+		fadeSound(0f, fade);
 	}
 
 	private void fadeSound(float volume, float fade)
@@ -53,8 +49,7 @@ public class BlackHole : MonoBehaviour
 
 	private void adjustVolume(float value)
 	{
-		if (audio != null)
-			audio.volume = value;
+		audio.volume = value;
 	}
 
 	void OnTriggerEnter(Collider other)

@@ -5,13 +5,8 @@ public class GameInfoText : MonoBehaviour {
 
     public void setStatistics() {
         GameController controller = (GameController)FindObjectOfType(typeof(GameController));
-        float time = controller != null ? controller.getLevelTime() : 0f;
-
-        float distance = 0f;
-        LevelItems items = GameModel.Instance.currentLevelItems;
-        if (items != null && items.gravitySeekerScript != null) {
-            distance = items.gravitySeekerScript.GetComponent<Statistics>().getDistanceTravelled();
-        }
+        float time = controller.getLevelTime();
+        float distance = GameModel.Instance.currentLevelItems.gravitySeekerScript.GetComponent<Statistics>().getDistanceTravelled();
 
         LevelModel level = GameModel.Instance.getCurrentLevelModel();
         int tries = (level != null && level.progress != null) ? level.progress.starts : 0;

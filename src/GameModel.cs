@@ -20,7 +20,7 @@ public class GameModel
 	public float effectVolume;
 	public float musicVolume;
 
-	private int currentChapterIndex;
+	private int currentChapterIndex = -1;
 	private int currentLevelIndex;
 	private LevelModel testLevel;
 	private ThemeModel theme;
@@ -52,8 +52,6 @@ public class GameModel
 		theme = ThemeModel.forTheme(1);
 		effectVolume = PlayerPrefs.GetFloat("effectVolume", 1f);
 		musicVolume = PlayerPrefs.GetFloat("musicVolume", 0.5f);
-		currentChapterIndex = PlayerPrefs.GetInt("currentChapter", -1);
-		currentLevelIndex = PlayerPrefs.GetInt("currentLevel", 0);
 	}
 
 	public static string translate(string key)
@@ -155,10 +153,6 @@ public class GameModel
 		{
 			return chapter.levels[currentLevelIndex + 1];
 		}
-		if (currentChapterIndex + 1 < chapters.Count && chapter.isCompleted())
-		{
-			return chapters[currentChapterIndex + 1].levelForIndex(0);
-		}
 		return null;
 	}
 
@@ -217,8 +211,6 @@ public class GameModel
 	{
 		PlayerPrefs.SetFloat("effectVolume", effectVolume);
 		PlayerPrefs.SetFloat("musicVolume", musicVolume);
-		PlayerPrefs.SetInt("currentChapter", currentChapterIndex);
-		PlayerPrefs.SetInt("currentLevel", currentLevelIndex);
 		PlayerPrefs.Save();
 	}
 

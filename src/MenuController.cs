@@ -10,7 +10,7 @@ public class MenuController : MonoBehaviour {
     void Start() {
         Time.timeScale = 1f;
         GameModel model = GameModel.Instance;
-        bool firstStart = !model.exitedFromGame;
+        bool firstStart = !model.exitedFromGame && PlayerPrefs.GetInt("storyTold", 0) == 0;
         for (int i = 0; i < chapterItems.Count; i++) {
             ChapterModel chapter = i < model.chapters.Count ? model.chapters[i] : null;
             chapterItems[i].setChapter(chapter, i);
@@ -48,6 +48,8 @@ public class MenuController : MonoBehaviour {
     }
 
     private void onStoryEnd() {
+        PlayerPrefs.SetInt("storyTold", 1);
+        PlayerPrefs.Save();
         dragHandler.setDraggingEnabled(true);
         dragHandler.willMoveToPageCallback = activatePage;
     }

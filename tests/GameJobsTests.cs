@@ -22,6 +22,11 @@ public class GameJobsTests : TestBase
         Assert.Equal("level-unlocked-play", status.CurrentSpriteName);
         Assert.Equal(1f, status.color.a, 2);
         NoErrors();
+        // told once: a second start on the same saves opens the menu unlocked
+        Fresh();
+        Host.Init();
+        Run("frames 60");
+        Assert.True(Find<PagedDragHandler>().draggingEnabled);
     }
 
     void WinLevel1()

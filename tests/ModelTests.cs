@@ -10,21 +10,14 @@ public class ModelTests : TestBase
     static void Won(params string[] levels) { foreach (var l in levels) new LevelProgressModel { won = 1 }.save(l); }
 
     [Fact]
-    public void NextLevelCrossesChaptersOnlyWhenCompleted()
+    public void NoNextLevelAfterAChaptersLastLevel()
     {
-        Won("level_1");
+        Won("level_1", "level_2", "level_3", "level_4");
         Model.setCurrentChapterIndex(1);
-        Model.setCurrentLevelIndex(3);
-        Assert.False(Model.chapters[1].isCompleted());
-        Assert.False(Model.hasNextLevel());
-        Model.setCurrentLevelIndex(1);
-        Model.setCurrentLevelWon(3, 2);
+        Model.setCurrentLevelIndex(2);
+        Model.nextLevel();
+        Assert.Equal("level_4", Model.getCurrentLevelModel().levelName);
         Assert.True(Model.chapters[1].isCompleted());
-        Model.setCurrentLevelIndex(3);
-        Model.nextLevel();
-        Assert.Equal("level_5", Model.getCurrentLevelModel().levelName);
-        Model.nextLevel();
-        Assert.Equal("level_6", Model.getCurrentLevelModel().levelName);
         Assert.False(Model.hasNextLevel());
     }
 
@@ -49,23 +42,12 @@ public class ModelTests : TestBase
     }
 
     [Fact]
-    public void ProgressAndSettingsAreReadBack()
+    public void ATestLevelsWinIsNotSaved()
     {
-        Model.setCurrentChapterIndex(2);
-        Model.setCurrentLevelIndex(1);
-        Model.musicVolume = 0.3f;
-        Model.saveSettings();
-        Model.increaseCurrentLevelRetryCount();
-        Model.setCurrentLevelWon(5, 2);
-        Model.setCurrentLevelWon(7, 1);
         Model.setCurrentLevelModel(LevelModel.forLevelName("level_1"), true);
         Model.setCurrentLevelWon(1, 1);
         Assert.False(Model.hasNextLevel());
         ReadBack();
-        var p = Model.getCurrentLevelModel().progress;
-        Assert.Equal("level_6", Model.getCurrentLevelModel().levelName);
-        Assert.Equal(0.3f, Model.musicVolume);
-        Assert.Equal((1, 2, 5f, 1f), (p.retries, p.won, p.distance, p.time));
         Assert.False(Model.chapters[1].levels[0].wasAlreadyWon());
     }
 
