@@ -312,6 +312,7 @@ namespace UnityEngine
             Each("LateUpdate");
             GUI.HostLabels.Clear();
             Each("OnGUI");
+            GUI.clicks.Clear();
             RunCoroutines(true);
             while (destroyQueue.Count > 0)
             {
