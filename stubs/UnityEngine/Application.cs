@@ -27,7 +27,7 @@ namespace UnityEngine
         }
         public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
         public static bool HasProLicense() { return false; }
-        public static void LoadLevel(string name) { EngineHost.LoadScene(name, false); }
+        public static void LoadLevel(string name) { if (EngineHost.inFrame) EngineHost.nextScene = name; else EngineHost.LoadScene(name, false); }
         public static void LoadLevelAdditive(string name) { EngineHost.LoadScene(name, true); }
         public static AsyncOperation LoadLevelAdditiveAsync(string name) { EngineHost.LoadScene(name, true); return new AsyncOperation(); }
     }

@@ -35,6 +35,8 @@ namespace UnityEngine
         internal class Co { public MonoBehaviour b; public IEnumerator e; public int frame; }
         internal static List<Co> coroutines = new List<Co>();
         static float fixedAccum;
+        internal static bool inFrame;
+        internal static string nextScene;
 
         internal static void Print(string line) { Out.WriteLine(line); }
         internal static void Error(Exception e)
@@ -286,6 +288,7 @@ namespace UnityEngine
 
         public static void RunFrame()
         {
+            inFrame = true;
             Time.frameCount++;
             Time.time += Time.deltaTime; Time.timeSinceLevelLoad += Time.deltaTime; Time.realtimeSinceStartup += FrameTime;
             foreach (var a in Object.FindObjectsOfType<AudioSource>()) a.Advance(FrameTime);
@@ -319,6 +322,9 @@ namespace UnityEngine
                 var o = destroyQueue[0]; destroyQueue.RemoveAt(0);
                 DestroyNow(o, true);
             }
+            var scene = nextScene; nextScene = null;
+            if (scene != null) LoadScene(scene, false);
+            inFrame = false;
             Input.Clear();
         }
         public static void RunFrames(int n) { for (int i = 0; i < n; i++) RunFrame(); }

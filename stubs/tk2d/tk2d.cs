@@ -35,9 +35,15 @@ public class tk2dUIItem : MonoBehaviour
 {
     public GameObject sendMessageTarget;
     public string SendMessageOnClickMethodName = "";
+    bool clicked;
 
-    public void SimulateClick()
+    // the click is handled in the next frame's Update, as tk2d's UI manager handles input
+    public void SimulateClick() { clicked = true; }
+
+    void Update()
     {
+        if (!clicked) return;
+        clicked = false;
         foreach (tk2dUISoundItem s in GetComponents<tk2dUISoundItem>()) s.Click();
         if (string.IsNullOrEmpty(SendMessageOnClickMethodName)) return;
         (sendMessageTarget != null ? sendMessageTarget : gameObject).SendMessage(SendMessageOnClickMethodName);
