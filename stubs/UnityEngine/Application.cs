@@ -7,13 +7,10 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+    public enum RuntimePlatform { IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
     public class AsyncOperation : YieldInstruction
     {
-        public bool isDone { get { return true; } }
-        public float progress { get { return 1; } }
-        public bool allowSceneActivation = true;
     }
 
     public static class Application
@@ -108,13 +105,10 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Set(key, "int", value.ToString(Inv)); }
         public static void SetFloat(string key, float value) { Set(key, "float", value.ToString("R", Inv)); }
         public static void SetString(string key, string value) { Set(key, "string", value ?? ""); }
-        public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { var s = Get(key, "int"); return s == null ? defaultValue : int.Parse(s, Inv); }
-        public static float GetFloat(string key) { return GetFloat(key, 0); }
         public static float GetFloat(string key, float defaultValue) { var s = Get(key, "float"); return s == null ? defaultValue : float.Parse(s, Inv); }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return Get(key, "string") ?? defaultValue; }
-        public static bool HasKey(string key) { return Data.ContainsKey(key); }
         public static void Save() { }
     }
 
@@ -122,9 +116,6 @@ namespace UnityEngine
     {
         static string S(object m) { return m == null ? "Null" : m.ToString(); }
         public static void Log(object message) { EngineHost.Print("[log] " + S(message)); }
-        public static void Log(object message, Object context) { Log(message); }
-        public static void LogWarning(object message) { EngineHost.Print("[warning] " + S(message)); }
         public static void LogError(object message) { EngineHost.Print("[error] " + S(message)); }
-        public static void LogError(object message, Object context) { LogError(message); }
     }
 }

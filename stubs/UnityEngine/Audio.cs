@@ -23,7 +23,6 @@ namespace UnityEngine
             Played(clip, volume);
         }
         public void Stop() { isPlaying = false; time = 0; }
-        public void Pause() { isPlaying = false; }
         internal void Advance(float dt)
         {
             if (!isPlaying || !enabled || clip == null) return;

@@ -13,7 +13,6 @@ namespace UnityEngine
         public static float fixedDeltaTime = 0.02f;
         public static float deltaTime { get { return EngineHost.FrameTime * timeScale; } }
         public static float time { get; internal set; }
-        public static float realtimeSinceStartup { get; internal set; }
         public static float timeSinceLevelLoad { get; internal set; }
         public static int frameCount { get; internal set; }
     }
@@ -55,7 +54,7 @@ namespace UnityEngine
             try { LeanTween.reset(); } catch (Exception e) { Error(e); }
             Input.Clear(); Input.mousePosition = Vector3.zero; Input.gyro = new Gyroscope();
             GUI.HostLabels.Clear(); GUI.clicks.Clear(); GUIUtility.hotControl = 0;
-            Time.timeScale = 1; Time.fixedDeltaTime = 0.02f; Time.time = Time.realtimeSinceStartup = Time.timeSinceLevelLoad = 0; Time.frameCount = 0;
+            Time.timeScale = 1; Time.fixedDeltaTime = 0.02f; Time.time = Time.timeSinceLevelLoad = 0; Time.frameCount = 0;
             AudioListener.volume = 1;
             PlayerPrefs.data = null;
         }
@@ -290,7 +289,7 @@ namespace UnityEngine
         {
             inFrame = true;
             Time.frameCount++;
-            Time.time += Time.deltaTime; Time.timeSinceLevelLoad += Time.deltaTime; Time.realtimeSinceStartup += FrameTime;
+            Time.time += Time.deltaTime; Time.timeSinceLevelLoad += Time.deltaTime;
             foreach (var a in Object.FindObjectsOfType<AudioSource>()) a.Advance(FrameTime);
             for (int pass = 0; pass < 10; pass++)
             {
@@ -327,6 +326,5 @@ namespace UnityEngine
             inFrame = false;
             Input.Clear();
         }
-        public static void RunFrames(int n) { for (int i = 0; i < n; i++) RunFrame(); }
     }
 }

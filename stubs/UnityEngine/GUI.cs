@@ -7,7 +7,7 @@ namespace UnityEngine
     public class GUIStyleState { public Color textColor; public Texture2D background; }
     public class GUIStyle
     {
-        public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState(), onHover = new GUIStyleState();
+        public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), onHover = new GUIStyleState();
         public RectOffset padding = new RectOffset();
     }
     public sealed class GUILayoutOption { }

@@ -3,23 +3,16 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended, Canceled }
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position, deltaPosition;
         public TouchPhase phase;
         public int tapCount;
     }
 
-    public enum KeyCode
-    {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Delete = 127,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow, Menu = 319
-    }
+    public enum KeyCode { Escape = 27 }
 
     public class Gyroscope
     {
@@ -40,8 +33,6 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int b) { return b >= 0 && b < 3 && mDown[b]; }
         public static bool GetMouseButton(int b) { return b >= 0 && b < 3 && (mHeld[b] || mDown[b]); }
         public static bool GetMouseButtonUp(int b) { return b >= 0 && b < 3 && mUp[b]; }
-        public static bool GetKeyDown(KeyCode k) { return kDown.Contains(k); }
-        public static bool GetKey(KeyCode k) { return kHeld.Contains(k) || kDown.Contains(k); }
         public static bool GetKeyUp(KeyCode k) { return kUp.Contains(k); }
 
         public static void HostSetTouches(params Touch[] t) { touches = t ?? new Touch[0]; }

@@ -23,10 +23,8 @@ namespace UnityEngine
             return ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return !Dead(o); }
 
         public static void Destroy(Object obj) { if (!Dead(obj)) EngineHost.QueueDestroy(obj); }
-        public static void DestroyImmediate(Object obj) { if (!Dead(obj)) EngineHost.DestroyNow(obj, true); }
         public static void DontDestroyOnLoad(Object obj)
         {
             var go = obj is Component c ? c.gameObject : obj as GameObject;
@@ -78,10 +76,6 @@ namespace UnityEngine
         public int layer;
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
-        public GameObject(string name, params Type[] components) : this(name, true)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
         internal GameObject(string name, bool inScene)
         {
             this.name = name;
@@ -89,7 +83,6 @@ namespace UnityEngine
             comps.Add(transform);
             if (inScene) EngineHost.objects.Add(this);
         }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
         public void SetActive(bool value)
@@ -135,15 +128,12 @@ namespace UnityEngine
         public void SendMessage(string m) { EngineHost.Send(this, m, null, false, SendMessageOptions.RequireReceiver, 0); }
         public void SendMessage(string m, object v) { EngineHost.Send(this, m, v, true, SendMessageOptions.RequireReceiver, 0); }
         public void SendMessage(string m, SendMessageOptions o) { EngineHost.Send(this, m, null, false, o, 0); }
-        public void SendMessage(string m, object v, SendMessageOptions o) { EngineHost.Send(this, m, v, true, o, 0); }
         public void SendMessageUpwards(string m) { EngineHost.Send(this, m, null, false, SendMessageOptions.RequireReceiver, 1); }
         public void SendMessageUpwards(string m, object v) { EngineHost.Send(this, m, v, true, SendMessageOptions.RequireReceiver, 1); }
-        public void SendMessageUpwards(string m, SendMessageOptions o) { EngineHost.Send(this, m, null, false, o, 1); }
         public void SendMessageUpwards(string m, object v, SendMessageOptions o) { EngineHost.Send(this, m, v, true, o, 1); }
         public void BroadcastMessage(string m) { EngineHost.Send(this, m, null, false, SendMessageOptions.RequireReceiver, 2); }
         public void BroadcastMessage(string m, object v) { EngineHost.Send(this, m, v, true, SendMessageOptions.RequireReceiver, 2); }
         public void BroadcastMessage(string m, SendMessageOptions o) { EngineHost.Send(this, m, null, false, o, 2); }
-        public void BroadcastMessage(string m, object v, SendMessageOptions o) { EngineHost.Send(this, m, v, true, o, 2); }
 
         public static GameObject Find(string name)
         {
@@ -159,11 +149,8 @@ namespace UnityEngine
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public bool CompareTag(string t) { return gameObject.tag == t; }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public Component[] GetComponents(Type type) { return gameObject.GetComponents(type); }
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
-        public Component GetComponentInChildren(Type type) { return gameObject.GetComponentInChildren(type); }
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
         public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
         public Collider collider { get { return gameObject.collider; } }
@@ -173,16 +160,12 @@ namespace UnityEngine
         public ParticleSystem particleSystem { get { return gameObject.particleSystem; } }
         public void SendMessage(string m) { gameObject.SendMessage(m); }
         public void SendMessage(string m, object v) { gameObject.SendMessage(m, v); }
-        public void SendMessage(string m, SendMessageOptions o) { gameObject.SendMessage(m, o); }
-        public void SendMessage(string m, object v, SendMessageOptions o) { gameObject.SendMessage(m, v, o); }
         public void SendMessageUpwards(string m) { gameObject.SendMessageUpwards(m); }
         public void SendMessageUpwards(string m, object v) { gameObject.SendMessageUpwards(m, v); }
-        public void SendMessageUpwards(string m, SendMessageOptions o) { gameObject.SendMessageUpwards(m, o); }
         public void SendMessageUpwards(string m, object v, SendMessageOptions o) { gameObject.SendMessageUpwards(m, v, o); }
         public void BroadcastMessage(string m) { gameObject.BroadcastMessage(m); }
         public void BroadcastMessage(string m, object v) { gameObject.BroadcastMessage(m, v); }
         public void BroadcastMessage(string m, SendMessageOptions o) { gameObject.BroadcastMessage(m, o); }
-        public void BroadcastMessage(string m, object v, SendMessageOptions o) { gameObject.BroadcastMessage(m, v, o); }
     }
 
     public class Transform : Component, IEnumerable
@@ -193,28 +176,25 @@ namespace UnityEngine
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
 
-        public Transform parent { get { return _parent; } set { SetParent(value, true); } }
-        public void SetParent(Transform p) { SetParent(p, true); }
-        public void SetParent(Transform p, bool worldPositionStays)
+        public Transform parent
         {
-            if ((object)p == _parent) return;
-            Vector3 pos = position, sc = lossyScale; Quaternion rot = rotation;
-            bool was = gameObject.activeInHierarchy;
-            if (_parent != null) _parent.children.Remove(this);
-            _parent = p;
-            if (p != null) p.children.Add(this);
-            if (worldPositionStays)
+            get { return _parent; }
+            set
             {
+                if ((object)value == _parent) return;
+                Vector3 pos = position, sc = lossyScale; Quaternion rot = rotation;
+                bool was = gameObject.activeInHierarchy;
+                if (_parent != null) _parent.children.Remove(this);
+                _parent = value;
+                if (value != null) value.children.Add(this);
                 position = pos; rotation = rot;
-                Vector3 ps = p == null ? Vector3.one : p.lossyScale;
+                Vector3 ps = value == null ? Vector3.one : value.lossyScale;
                 localScale = new Vector3(Div(sc.x, ps.x), Div(sc.y, ps.y), Div(sc.z, ps.z));
+                if (was != gameObject.activeInHierarchy) EngineHost.Activation(gameObject, !was);
             }
-            if (was != gameObject.activeInHierarchy) EngineHost.Activation(gameObject, !was);
         }
         static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
         public Transform root { get { var t = this; while (t._parent != null) t = t._parent; return t; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int i) { return children[i]; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         public Vector3 position
@@ -232,8 +212,6 @@ namespace UnityEngine
             get { var s = localScale; for (var t = _parent; t != null; t = t._parent) s = Vector3.Scale(s, t.localScale); return s; }
         }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
         public void Rotate(float x, float y, float z) { localRotation = localRotation * Quaternion.Euler(x, y, z); }
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -272,7 +250,6 @@ namespace UnityEngine
     {
         internal bool awoken, started, pending;
         public void Invoke(string methodName, float time) { EngineHost.invokes.Add(new EngineHost.Inv { b = this, m = methodName, t = Time.time + time }); }
-        public void CancelInvoke() { EngineHost.invokes.RemoveAll(i => i.b == (object)this); }
         public void CancelInvoke(string methodName) { EngineHost.invokes.RemoveAll(i => i.b == (object)this && i.m == methodName); }
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCo(this, routine); }
     }

@@ -3,18 +3,17 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public struct Resolution { public int width, height, refreshRate; }
+    public struct Resolution { public int width, height; }
 
     public static class Screen
     {
         public static int width = 1024, height = 768;
-        public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
+        public static Resolution currentResolution { get { return new Resolution { width = width, height = height }; } }
     }
 
     public class Camera : Behaviour
     {
         public float orthographicSize = 5;
-        public bool orthographic = true;
         public RenderTexture targetTexture;
         public float aspect { get { return (float)Screen.width / Screen.height; } }
         public static Camera main
@@ -60,7 +59,6 @@ namespace UnityEngine
                 if (!own || sharedMaterial == null) { sharedMaterial = sharedMaterial == null ? new Material((Shader)null) : new Material(sharedMaterial); own = true; }
                 return sharedMaterial;
             }
-            set { sharedMaterial = value; own = true; }
         }
     }
 
@@ -88,13 +86,11 @@ namespace UnityEngine
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
         public void SetFloat(string n, float v) { floats[n] = v; }
-        public float GetFloat(string n) { float v; return floats.TryGetValue(n, out v) ? v : 0; }
         public void SetColor(string n, Color v) { colors[n] = v; }
         public Color GetColor(string n) { Color v; return colors.TryGetValue(n, out v) ? v : Color.white; }
         public void SetTexture(string n, Texture v) { textures[n] = v; }
         public Texture GetTexture(string n) { Texture v; return textures.TryGetValue(n, out v) ? v : null; }
         public void SetTextureScale(string n, Vector2 v) { scales[n] = v; }
-        public Vector2 GetTextureScale(string n) { Vector2 v; return scales.TryGetValue(n, out v) ? v : Vector2.one; }
     }
 
     public enum FilterMode { Point, Bilinear, Trilinear }
@@ -111,11 +107,6 @@ namespace UnityEngine
         Color[] pixels;
         public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
         public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = c; }
-        public Color GetPixel(int x, int y)
-        {
-            x = Mathf.Clamp(x, 0, width - 1); y = Mathf.Clamp(y, 0, height - 1);
-            return pixels[y * width + x];
-        }
         public void Apply() { }
         public void ReadPixels(Rect source, int destX, int destY) { }
     }
@@ -128,9 +119,6 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public float duration = 1;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Pause() { isPlaying = false; }
-        public void Stop() { isPlaying = false; }
+        public void Pause() { }
     }
 }
