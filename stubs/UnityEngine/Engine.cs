@@ -13,7 +13,6 @@ namespace UnityEngine
         public static float fixedDeltaTime = 0.02f;
         public static float deltaTime { get { return EngineHost.FrameTime * timeScale; } }
         public static float time { get; internal set; }
-        public static float realtimeSinceStartup { get; internal set; }
         public static float timeSinceLevelLoad { get; internal set; }
         public static int frameCount { get; internal set; }
     }
@@ -35,6 +34,8 @@ namespace UnityEngine
         internal class Co { public MonoBehaviour b; public IEnumerator e; public int frame; }
         internal static List<Co> coroutines = new List<Co>();
         static float fixedAccum;
+        internal static bool inFrame;
+        internal static string nextScene;
 
         internal static void Print(string line) { Out.WriteLine(line); }
         internal static void Error(Exception e)
@@ -53,7 +54,7 @@ namespace UnityEngine
             try { LeanTween.reset(); } catch (Exception e) { Error(e); }
             Input.Clear(); Input.mousePosition = Vector3.zero; Input.gyro = new Gyroscope();
             GUI.HostLabels.Clear(); GUI.clicks.Clear(); GUIUtility.hotControl = 0;
-            Time.timeScale = 1; Time.fixedDeltaTime = 0.02f; Time.time = Time.realtimeSinceStartup = Time.timeSinceLevelLoad = 0; Time.frameCount = 0;
+            Time.timeScale = 1; Time.fixedDeltaTime = 0.02f; Time.time = Time.timeSinceLevelLoad = 0; Time.frameCount = 0;
             AudioListener.volume = 1;
             PlayerPrefs.data = null;
         }
@@ -286,8 +287,9 @@ namespace UnityEngine
 
         public static void RunFrame()
         {
+            inFrame = true;
             Time.frameCount++;
-            Time.time += Time.deltaTime; Time.timeSinceLevelLoad += Time.deltaTime; Time.realtimeSinceStartup += FrameTime;
+            Time.time += Time.deltaTime; Time.timeSinceLevelLoad += Time.deltaTime;
             foreach (var a in Object.FindObjectsOfType<AudioSource>()) a.Advance(FrameTime);
             for (int pass = 0; pass < 10; pass++)
             {
@@ -312,14 +314,17 @@ namespace UnityEngine
             Each("LateUpdate");
             GUI.HostLabels.Clear();
             Each("OnGUI");
+            GUI.clicks.Clear();
             RunCoroutines(true);
             while (destroyQueue.Count > 0)
             {
                 var o = destroyQueue[0]; destroyQueue.RemoveAt(0);
                 DestroyNow(o, true);
             }
+            var scene = nextScene; nextScene = null;
+            if (scene != null) LoadScene(scene, false);
+            inFrame = false;
             Input.Clear();
         }
-        public static void RunFrames(int n) { for (int i = 0; i < n; i++) RunFrame(); }
     }
 }

@@ -7,8 +7,7 @@ namespace UnityEngine
     [Flags]
     public enum RigidbodyConstraints
     {
-        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32,
-        FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezePosition = 14, FreezeRotation = 112
     }
 
     public class Rigidbody : Component
@@ -55,8 +54,6 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Vector3 relativeVelocity { get; internal set; }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
-        public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
     }
 
@@ -65,8 +62,6 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
         public float distance { get; internal set; }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
-        public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
     }
 
     public static class Physics
@@ -106,8 +101,9 @@ namespace UnityEngine
                     {
                         Vector3 n = dist > 1e-6f ? d / dist : Vector3.up;
                         float pen = Mathf.Max(0, sum - dist), share = dynA && dynB ? 0.5f : 1f;
-                        if (dynA) { float v = Vector3.Dot(ra.velocity, n); if (v > 0) ra.velocity -= n * v; ra.transform.position -= n * (pen * share); }
-                        if (dynB) { float v = Vector3.Dot(rb.velocity, n); if (v < 0) rb.velocity -= n * v; rb.transform.position += n * (pen * share); }
+                        if (dynA && dynB) { float rel = Vector3.Dot(vb - va, n), k = -rel / (1 / ra.mass + 1 / rb.mass); if (rel < 0) { ra.velocity -= n * (k / ra.mass); rb.velocity += n * (k / rb.mass); } }
+                        if (dynA) { float v = Vector3.Dot(ra.velocity, n); if (v > 0 && !dynB) ra.velocity -= n * v; ra.transform.position -= n * (pen * share); }
+                        if (dynB) { float v = Vector3.Dot(rb.velocity, n); if (v < 0 && !dynA) rb.velocity -= n * v; rb.transform.position += n * (pen * share); }
                     }
                     if (was) continue;
                     if (trigger)
