@@ -10,7 +10,7 @@ public static partial class Host
     static void RegisterPrefabs()
     {
         EngineHost.RegisterPrefab("Player", () => Player("Player"));
-        EngineHost.RegisterPrefab("Editor/Player", () => { var g = Player("Player"); g.rigidbody.isKinematic = true; return g; });
+        EngineHost.RegisterPrefab("Editor/Player", () => { var g = Player("Player"); g.tag = "Untagged"; g.rigidbody.isKinematic = true; return g; });
         EngineHost.RegisterPrefab("GoodCoin", Coin);
         EngineHost.RegisterPrefab("Planet", () => Planet("Planet", null, ItemLayer));
         EngineHost.RegisterPrefab("BlackHole", BlackHole);
@@ -42,13 +42,13 @@ public static partial class Host
         Col(g, 0.4f);
         Add<GravitySeeker>(g);
         var bodyContainer = Obj("BodyContainer", g);
-        var body = Sprite("Body", bodyContainer, 0, 0, "hero-body").gameObject;
-        Add<Breathe>(body);
+        Add<Breathe>(bodyContainer);
+        var body = Tint(Sprite("Body", bodyContainer, 0, 0, "hero-body"), "hero_a").gameObject;
         var face = Obj("FaceContainer", g);
         var e = Add<PlayerEmotions>(g);
         e.leftEye = Eye("LeftEye", face, -0.15f);
         e.rightEye = Eye("RightEye", face, 0.15f);
-        e.mouthScript = Add<Mouth>(Sprite("Mouth", face, 0, -0.15f, "hero-mouth").gameObject);
+        e.mouthScript = Add<Mouth>(Tint(Sprite("Mouth", face, 0, -0.15f, "hero-mouth"), "hero_b").gameObject);
         Add<Statistics>(g);
         var squash = Add<PlayerSquash>(g);
         Set(squash, "body", body);
@@ -61,11 +61,18 @@ public static partial class Host
 
     static Eye Eye(string name, GameObject face, float x)
     {
-        var g = Sprite(name, face, x, 0.1f, "hero-eye").gameObject;
+        var g = Tint(Sprite(name, face, x, 0.1f, "hero-eye"), "hero_c").gameObject;
         var e = Add<Eye>(g);
-        e.pupil = Sprite("Pupil", g, 0, 0, "hero-pupil").gameObject;
+        e.pupil = Tint(Sprite("Pupil", g, 0, 0, "hero-pupil"), "hero_d").gameObject;
         Add<Blink>(g);
         return e;
+    }
+
+    // a sprite in the theme's colour of that key
+    static tk2dSprite Tint(tk2dSprite s, string key)
+    {
+        Add<TintSprite>(s.gameObject).key = key;
+        return s;
     }
 
     static GameObject Coin()

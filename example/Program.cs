@@ -72,8 +72,12 @@ public static partial class Host
                     Input.HostSetKey(k, false, false, true); Frames(1); break;
                 case "click": Click(line.Substring(6).Trim()); break;
                 case "gui": GUI.HostClick(line.Substring(4).Trim()); Frames(1); break;
+                case "gyro": Input.gyro.attitude = Quaternion.Euler(F(a[1]), F(a[2]), F(a[3])); break;
                 case "scene": Application.LoadLevel(a[1]); break;
-                case "print": foreach (var t in Roots()) Print(t, 0); break;
+                case "print":
+                    foreach (var t in Roots()) Print(t, 0);
+                    foreach (var l in GUI.HostLabels) EngineHost.Out.WriteLine("[gui] " + l);
+                    break;
                 default: EngineHost.Out.WriteLine("[error] unknown command " + a[0]); break;
             }
         }
@@ -138,15 +142,19 @@ public static partial class Host
     {
         Vector3 p = t.position, s = t.lossyScale;
         string line = new string(' ', depth * 2) + t.name + " (" + N(p.x) + ", " + N(p.y) + ") scale (" + N(s.x) + ", " + N(s.y) + ")";
+        Vector3 r = t.localRotation.eulerAngles;
+        if (r != Vector3.zero) line += " rotation (" + N(r.x) + ", " + N(r.y) + ", " + N(r.z) + ")";
         var tm = t.GetComponent<tk2dTextMesh>();
         if (tm != null) line += " \"" + tm.text.Replace("\n", "\\n") + "\"";
         var sp = t.GetComponent<tk2dSprite>();
-        if (sp != null) line += " " + (sp.CurrentSpriteName ?? "-") + " " + sp.color.a.ToString("0.00", IC);
+        if (sp != null) line += " " + (sp.CurrentSpriteName ?? "-") + " " + Hex(sp.color.r) + Hex(sp.color.g) + Hex(sp.color.b) + " " + sp.color.a.ToString("0.00", IC);
         EngineHost.Out.WriteLine(line);
         foreach (Transform c in t) if (c.gameObject.activeSelf) Print(c, depth + 1);
     }
 
-    static string N(float v) { return (Math.Abs(v) < 0.05f ? 0f : v).ToString("0.0", IC); }
+    static string N(float v) { return (Math.Abs(v) < 0.005f ? 0f : v).ToString("0.00", IC); }
+
+    static string Hex(float c) { return ((int)Math.Round(c * 255)).ToString("X2"); }
 
     // ---- helpers of the builders ----
     static GameObject Obj(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0)

@@ -19,8 +19,14 @@ public static partial class Host
         {
             var g = Obj("CreditsController");
             Add<CreditsController>(g);
-            Text("Credits", g, 0, 0, GameModel.translate("credits"));
+            Text("Credits", g, 0, 0, "A little hero, pulled through space by planets.\nThanks for playing!");
             Button("HomeButton", g, -12, 8.5f, g, "backToMenu");
+            Cam("Main Camera", true);
+        });
+        // the adaptive music's sound test; nothing in the game opens it
+        EngineHost.RegisterScene("SoundTestScene", () =>
+        {
+            Add<SoundTestController>(Obj("SoundTestController"));
             Cam("Main Camera", true);
         });
     }
@@ -33,7 +39,6 @@ public static partial class Host
         var pages = Obj("Pages", root);
         var drag = Add<PagedDragHandler>(pages);
         int n = GameModel.Instance.chapters.Count;
-        drag.numberOfPages = n + 1;
         drag.pageWidth = 20;
         drag.pageChangeThreshold = 3;
         drag.pageScrollThreshold = 1;
@@ -68,8 +73,8 @@ public static partial class Host
         var soon = Obj("ComingSoon", pages, n * 20);
         var s = Add<ComingSoonChapterItem>(soon);
         s.rings = Rings(soon);
-        s.titleAdjuster = Text("Title", soon, 0, 1, GameModel.translate("menu_coming_soon_title"), 0);
-        s.messageAdjuster = Text("Message", soon, 0, -1, GameModel.translate("menu_coming_soon"), 0);
+        s.titleAdjuster = Text("Title", soon, 0, 1, "Coming soon", 0);
+        s.messageAdjuster = Text("Message", soon, 0, -1, "More chapters are on their way.", 0);
         Chapter(s, 3);
         items.Add(s);
 
@@ -126,7 +131,7 @@ public static partial class Host
         Set(follow, "offset", new Vector3(0, 0, -10));
         var backs = Obj("Backgrounds", cg, 0, 0, 60);
         Set(Add<BackgroundAdjuster>(backs), "camera2d", zoom);
-        var bg = Obj("Background", backs, 0, 0, 3);
+        var bg = Obj("Background", cg, 0, 0, 63);
         Rend(bg, 0);
         var size = Add<BackgroundPlaneSize>(bg);
         Set(size, "cam", cam);
@@ -188,7 +193,9 @@ public static partial class Host
         // the won screen: its hero (built first: it starts before WonPlanet hides it) falls onto its planet
         var wonHero = Player("WonHero");
         var won = Obj("WonPlanet", im, -6, -3);
-        wonHero.transform.parent = won.transform;
+        var floating = Obj("HeroContainer", won);
+        Add<Hover>(floating);
+        wonHero.transform.parent = floating.transform;
         var planet = Obj("Planet", won);
         Rend(planet);
         Body(planet, 1, true);
@@ -226,7 +233,6 @@ public static partial class Host
         string[] b = { "AddHero", "addHero", "AddPlanet", "addPlanet", "AddCoin", "addCoin", "AddBlackHole", "addBlackHole",
             "AddMeteoriteSwarm", "addMeteoriteSwarm", "Save", "saveLevel", "Load", "toogleDropdown", "New", "createNewGame", "Test", "testCurrentLevel" };
         for (int i = 0; i < b.Length; i += 2) Button(b[i], bar, i * 1.2f, 0, root, b[i + 1]);
-        Add<SoundTestController>(Obj("SoundTestController"));
     }
 
     static void SettingsScene()
