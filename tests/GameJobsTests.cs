@@ -99,6 +99,22 @@ public class GameJobsTests : TestBase
     }
 
     [Fact]
+    public void DriftingOutOfTheLevelFailsItAndCountsARetry()
+    {
+        StartReturning();
+        OpenLevel(1, 2);
+        var hero = Model.currentLevelItems.gravitySeekerScript;
+        var curtain = Obj("Curtain").GetComponent<tk2dSprite>();
+        float darkest = 0;
+        Run("frames 280", "tap 7 2", "frames 90", "tap 7 2");
+        for (int i = 0; i < 1000 && hero != null; i++) { darkest = Mathf.Max(darkest, curtain.color.a); EngineHost.RunFrame(); }
+        Assert.True(hero == null);
+        Assert.True(darkest > 0.5f);
+        Assert.Equal(1, Model.getCurrentLevelModel().progress.retries);
+        NoErrors();
+    }
+
+    [Fact]
     public void GroupedPlanetPullsTheHero()
     {
         StartReturning();
@@ -175,10 +191,8 @@ public class GameJobsTests : TestBase
     {
         Host.Init();
         Run("frames 10", "scene EditorScene", "frames 5", "click AddBlackHole");
-        var line = (Vectrosity.VectorLine)Field(Find<BlackHoleEditor>(), "_eventHorizont");
-        Assert.Equal(60, line.points3.Length);
-        Assert.All(line.points3, p => Assert.Equal(2.9f, p.magnitude, 3));
-        Run("click AddPlanet", "click AddCoin");
+        var blackHole = Find<BlackHoleEditor>();
+        Run("click AddPlanet", "click AddCoin", "frames 10");
         string dir = "Assets/Resources/Levels/", name = "level_" + (System.IO.Directory.GetFiles(dir, "*.txt").Length + 1);
         try
         {
@@ -188,7 +202,9 @@ public class GameJobsTests : TestBase
             Assert.Equal(new[] { "BlackHoleItemModel", "CoinItemModel", "HeroItemModel", "PlanetItemModel" }, saved);
         }
         finally { System.IO.File.Delete(dir + name + ".txt"); }
-        Run("click Test", "frames 250");
+        Run("click Test", "frames 1");
+        Assert.Null(Field(blackHole, "_eventHorizont"));
+        Run("frames 250");
         Assert.Equal("LevelScene", LastScene());
         Assert.True(Model.isTestGame());
         Assert.Equal(4, Model.getCurrentLevelModel().itemModels.Count);

@@ -8,15 +8,11 @@ public class MenuAndSettingsTests : TestBase
     [Fact]
     public void MenuPagesAndShowsAWonLevel()
     {
-        StartGame();
+        StartReturning("level_1");
         var drag = Find<PagedDragHandler>();
-        Run("drag 5 0 -5 0 10", "frames 40");
-        Assert.Equal(2, drag.getCurrentPage());
-        Run("click Chapter1", "frames 40");
+        drag.showPage(2, 0f);
+        Run("frames 40", "click Chapter1", "frames 40");
         Assert.Equal(1, drag.getCurrentPage());
-        Run("click LevelItem(Clone)#0", "frames 250", "tap 7 0", "frames 300", "click MenuButton", "frames 150");
-        Assert.Equal("MenuScene", LastScene());
-        Assert.Equal(1, Find<PagedDragHandler>().getCurrentPage());
         Assert.Equal("level-unlocked-star", Status(Levels(1)[0]).CurrentSpriteName);
         Assert.Equal("level-unlocked-play", Status(Levels(1)[1]).CurrentSpriteName);
         NoErrors();

@@ -107,6 +107,7 @@ namespace UnityEngine
         Color[] pixels;
         public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
         public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = c; }
+        public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
         public void Apply() { }
         public void ReadPixels(Rect source, int destX, int destY) { }
     }
