@@ -102,8 +102,10 @@ namespace UnityEngine
                         Vector3 n = dist > 1e-6f ? d / dist : Vector3.up;
                         float pen = Mathf.Max(0, sum - dist), share = dynA && dynB ? 0.5f : 1f;
                         if (dynA && dynB) { float rel = Vector3.Dot(vb - va, n), k = -rel / (1 / ra.mass + 1 / rb.mass); if (rel < 0) { ra.velocity -= n * (k / ra.mass); rb.velocity += n * (k / rb.mass); } }
-                        if (dynA) { float v = Vector3.Dot(ra.velocity, n); if (v > 0 && !dynB) ra.velocity -= n * v; ra.transform.position -= n * (pen * share); }
-                        if (dynB) { float v = Vector3.Dot(rb.velocity, n); if (v < 0 && !dynA) rb.velocity -= n * v; rb.transform.position += n * (pen * share); }
+                        else if (dynA) { float v = Vector3.Dot(va, n); if (v > 0) ra.velocity -= n * v; }
+                        else { float v = Vector3.Dot(vb, n); if (v < 0) rb.velocity -= n * v; }
+                        if (dynA) ra.transform.position -= n * (pen * share);
+                        if (dynB) rb.transform.position += n * (pen * share);
                     }
                     if (was) continue;
                     if (trigger)
