@@ -37,6 +37,10 @@ public abstract class TestBase : IDisposable
         UnityEngine.Random.seed = 1;
         Application.persistentDataPath = Saves;
         NewModel();
+        // the game's own statics start over, as in a new program
+        BeatManager.resetLevel();
+        typeof(BeatManager).GetField("lastCondition", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+        NotificationCenter.defaultCenter = new NotificationCenter();
         EngineHost.Out = Log = new StringWriter();
     }
 
