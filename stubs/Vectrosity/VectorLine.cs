@@ -28,12 +28,9 @@ namespace Vectrosity
 
         public void MakeCircle(Vector3 origin, Vector3 up, float radius)
         {
-            float l = Mathf.Sqrt(up.x * up.x + up.y * up.y + up.z * up.z);
-            Vector3 n = new Vector3(up.x / l, up.y / l, up.z / l);
-            Vector3 u = Mathf.Abs(n.y) > 0.99f ? new Vector3(n.y, -n.x, 0) : new Vector3(n.z, 0, -n.x);
-            float ul = Mathf.Sqrt(u.x * u.x + u.y * u.y + u.z * u.z);
-            u = new Vector3(u.x / ul, u.y / ul, u.z / ul);
-            Vector3 v = new Vector3(n.y * u.z - n.z * u.y, n.z * u.x - n.x * u.z, n.x * u.y - n.y * u.x);
+            Vector3 n = up.normalized;
+            Vector3 u = (Mathf.Abs(n.y) > 0.99f ? new Vector3(n.y, -n.x, 0) : new Vector3(n.z, 0, -n.x)).normalized;
+            Vector3 v = Vector3.Cross(n, u);
             int count = points3.Length;
             for (int i = 0; i < count; i++)
             {
