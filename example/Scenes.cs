@@ -216,8 +216,7 @@ public static partial class Host
 
     static void EditorScene()
     {
-        // named like the game's controller: meteorites look it up by that name
-        var root = Obj("GameController");
+        var root = Obj("GameEditor");
         var ed = Add<GameEditor>(root);
         Add<LevelGenerator>(root);
         Add<LevelLoad>(root);

@@ -12,7 +12,8 @@ public class Meteorite : MonoBehaviour
 	private Vector3 force;
 
     private void Start() {
-        GameController gameController = GameObject.Find("GameController").GetComponent<GameController>();
+        GameObject controllerObject = GameObject.Find("GameController");
+        GameController gameController = controllerObject != null ? controllerObject.GetComponent<GameController>() : null;
         if (gameController != null) {
             _blackHoles = gameController.getBlackHoles();
         } else {

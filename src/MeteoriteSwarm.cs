@@ -76,7 +76,7 @@ public class MeteoriteSwarm : MonoBehaviour
 		meteorite.setLifeTime(model.meteoriteLifeTime);		
 		freeObject.transform.position = transform.position;
 		freeObject.transform.localScale = new Vector3(model.meteoriteSize, model.meteoriteSize, model.meteoriteSize);
-		freeObject.transform.rigidbody.mass *= model.meteoriteSize * _massMultiplier;
+		freeObject.transform.rigidbody.mass = model.meteoriteSize * _massMultiplier;
 		freeObject.transform.rigidbody.velocity = model.meteoriteDirection.normalized * model.meteoriteSpeed;
 		
 		float rotX = Random.Range(-model.meteoriteRotation, model.meteoriteRotation);

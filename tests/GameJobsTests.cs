@@ -158,6 +158,8 @@ public class GameJobsTests : TestBase
         StartReturning();
         OpenLevel(2, 1);
         var swarm = Model.currentLevelItems.meteoriteSwarms[0];
+        Assert.Null(Field(swarm, "meteorites"));
+        swarm.model.meteoriteSize = 0.4f;
         Run("frames 2");
         var m = ((GameObject[])Field(swarm, "meteorites"))[0];
         var start = m.transform.position;
@@ -169,6 +171,7 @@ public class GameJobsTests : TestBase
         while (!m.activeSelf && f < 2000) { EngineHost.RunFrame(); f++; }
         Assert.True(m.activeSelf);
         Assert.True(Vector3.Distance(m.transform.position, swarm.transform.position) < 0.5f);
+        Assert.Equal(2f, m.rigidbody.mass, 3);
         NoErrors();
     }
 
@@ -192,14 +195,14 @@ public class GameJobsTests : TestBase
         Host.Init();
         Run("frames 10", "scene EditorScene", "frames 5", "click AddBlackHole");
         var blackHole = Find<BlackHoleEditor>();
-        Run("click AddPlanet", "click AddCoin", "frames 10");
+        Run("click AddPlanet", "click AddCoin", "click AddMeteoriteSwarm", "frames 10");
         string dir = "Assets/Resources/Levels/", name = "level_" + (System.IO.Directory.GetFiles(dir, "*.txt").Length + 1);
         try
         {
             Run("click Save");
             NoErrors();
             var saved = LevelModel.forLevelName(name).itemModels.Select(i => i.GetType().Name).OrderBy(n => n);
-            Assert.Equal(new[] { "BlackHoleItemModel", "CoinItemModel", "HeroItemModel", "PlanetItemModel" }, saved);
+            Assert.Equal(new[] { "BlackHoleItemModel", "CoinItemModel", "HeroItemModel", "MeteoriteSwarmItemModel", "PlanetItemModel" }, saved);
         }
         finally { System.IO.File.Delete(dir + name + ".txt"); }
         Run("click Test", "frames 1");
@@ -207,7 +210,7 @@ public class GameJobsTests : TestBase
         Run("frames 250");
         Assert.Equal("LevelScene", LastScene());
         Assert.True(Model.isTestGame());
-        Assert.Equal(4, Model.getCurrentLevelModel().itemModels.Count);
+        Assert.Equal(5, Model.getCurrentLevelModel().itemModels.Count);
         Near(Vector3.one, Find<GameInterfaceManager>().editorButton.transform.localScale);
         Assert.DoesNotMatch(@"\[error\] (?!\[LevelModel\] LevelTitle for ""level_\d+"" is missing)", Out);
     }

@@ -57,6 +57,9 @@ public class LookAndSoundTests : TestBase
         Assert.Equal(0f, hero.mouthScript.transform.localScale.y);
         Run("tap 7 0", "frames 100");
         Assert.True(hero.mouthScript.transform.localScale.y > 0.5f);
+        var squash = hero.GetComponent<PlayerSquash>();
+        Run("frames 30");
+        Assert.Equal(((GameObject)Field(squash, "bodyContainer")).transform.localRotation, ((GameObject)Field(squash, "faceContainer")).transform.localRotation);
         float zoom = Find<tk2dCamera>().ZoomFactor;
         Assert.NotEqual(1f, zoom);
         Assert.Equal(1 / zoom, Obj("Backgrounds").transform.localScale.x, 3);
