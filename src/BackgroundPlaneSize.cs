@@ -54,7 +54,7 @@ public class BackgroundPlaneSize : MonoBehaviour
 		}
 		
 		float height = (cameraHeight) / 5.0f;
-		float width = height * nativeAspectRatio;
+		float width = currentCameraWidth / 5.0f;
 
 		Vector2 d = new Vector2(width, height);
 

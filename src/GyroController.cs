@@ -27,6 +27,7 @@ public class GyroController : MonoBehaviour
 	protected void Start()
 	{
 		Input.gyro.enabled = true;
+		gyroAttitude = Input.gyro.attitude;
 		AttachGyro();
 		LeanTween.value(base.gameObject, setNewFadeValue, 0f, 1f, fadeInTime).setEase(LeanTweenType.easeInOutSine);
 	}

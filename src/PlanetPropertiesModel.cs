@@ -23,7 +23,7 @@ public class PlanetPropertiesModel
 	{
 		_planetMode = PlanetMode.sinus;
 		
-		_baseColor = new Color (0.84705883f, 0.9490196f, 255.0f);
+		_baseColor = new Color (0.84705883f, 0.9490196f, 1.0f);
 		_baseColorDeviation = 0.3f;
 		
 		_resolution = 512;

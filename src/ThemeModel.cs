@@ -44,7 +44,7 @@ public class ThemeModel
 		string line = null;
 		while((line = reader.ReadLine()) != null)
 		{
-			if (line.StartsWith("#") || (line.Length < 2))
+			if (line.StartsWith("#") || (line.Length < 2) || (line.IndexOf(separator) < 0))
 				continue;
 			
 			string[] parts = line.Split(separator);
