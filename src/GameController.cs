@@ -187,7 +187,7 @@ public class GameController : MonoBehaviour
 	private void pauseScreenHidden()
 	{
 		interfaceManager.showIngameButtons(0f);
-		LeanTween.value(base.gameObject, scaleTime, Time.timeScale, 1f, 0.5f).setUseEstimatedTime(useEstimatedTime: true).setEase(LeanTweenType.easeInOutSine);
+		LeanTween.value(gameObject, scaleTime, Time.timeScale, 1f, 0.5f).setUseEstimatedTime(true).setEase(LeanTweenType.easeInOutSine);
 	}
 
 	private void scaleTime(float value)
@@ -208,7 +208,7 @@ public class GameController : MonoBehaviour
 	public void coinTaken(Vector3 position)
 	{
 		BeatManager.increaseLevel();
-		UnityEngine.Object.Instantiate(coinParticlesResource, position, Quaternion.identity);
+		Instantiate(coinParticlesResource, position, Quaternion.identity);
 		if (coinSounds.Count > 0)
 		{
 			if (coinSounds[coinSoundIdx] != null)
@@ -258,8 +258,7 @@ public class GameController : MonoBehaviour
 		{
 			if (planet != null)
 			{
-				PlanetGravity component = planet.GetComponent<PlanetGravity>();
-				component.turnOffSound();
+				planet.GetComponent<PlanetGravity>().turnOffSound();
 			}
 		}
 		foreach (BlackHole blackHole in GameModel.Instance.currentLevelItems.blackHoles)
@@ -277,14 +276,14 @@ public class GameController : MonoBehaviour
 		{
 			foreach (Transform item in gameContainer.transform)
 			{
-				UnityEngine.Object.Destroy(item.gameObject);
+				Destroy(item.gameObject);
 			}
 		}
 		if (indicatorContainer != null)
 		{
-			foreach (Transform item2 in indicatorContainer.transform)
+			foreach (Transform indicator in indicatorContainer.transform)
 			{
-				UnityEngine.Object.Destroy(item2.gameObject);
+				Destroy(indicator.gameObject);
 			}
 		}
 		Resources.UnloadUnusedAssets();
@@ -387,19 +386,19 @@ public class GameController : MonoBehaviour
 
 	private void addIndicatorForObject(GameObject obj, bool isPlanet)
 	{
-		GameObject obj2 = (GameObject)UnityEngine.Object.Instantiate(indicatorResource);
-		Indicator component = obj2.GetComponent<Indicator>();
+		GameObject indicatorObject = (GameObject)Instantiate(indicatorResource);
+		Indicator indicator = indicatorObject.GetComponent<Indicator>();
 		if (isPlanet)
 		{
-			component.usePlanetMode();
+			indicator.usePlanetMode();
 		}
 		else
 		{
-			component.useCoinMode();
+			indicator.useCoinMode();
 		}
-		component.transform.parent = indicatorContainer.transform;
-		component.target = obj.transform;
-		component.cameraToUse = interfaceCamera;
+		indicator.transform.parent = indicatorContainer.transform;
+		indicator.target = obj.transform;
+		indicator.cameraToUse = interfaceCamera;
 	}
 
 	private void createItems(List<ItemModel> items, Transform parent)
@@ -407,77 +406,77 @@ public class GameController : MonoBehaviour
 		LevelItems levelItems = GameModel.Instance.currentLevelItems;
 		foreach (ItemModel item in items)
 		{
-			GameObject gameObject = null;
+			GameObject itemObject = null;
 			if (item.GetType() == typeof(HeroItemModel))
 			{
-				gameObject = (GameObject)UnityEngine.Object.Instantiate(playerResource);
-				levelItems.gravitySeekerScript = gameObject.GetComponent<GravitySeeker>();
+				itemObject = (GameObject)Instantiate(playerResource);
+				levelItems.gravitySeekerScript = itemObject.GetComponent<GravitySeeker>();
 			}
 			if (item.GetType() == typeof(CoinItemModel))
 			{
-				gameObject = (GameObject)UnityEngine.Object.Instantiate(coinResource);
-				addIndicatorForObject(gameObject, isPlanet: false);
-				levelItems.coins.Add(gameObject);
+				itemObject = (GameObject)Instantiate(coinResource);
+				addIndicatorForObject(itemObject, isPlanet: false);
+				levelItems.coins.Add(itemObject);
 			}
 			if (item.GetType() == typeof(PlanetItemModel))
 			{
 				PlanetItemModel planetItemModel = (PlanetItemModel)item;
-				gameObject = (GameObject)UnityEngine.Object.Instantiate(planetResource);
-				addIndicatorForObject(gameObject, isPlanet: true);
-				PlanetGravity component = gameObject.GetComponent<PlanetGravity>();
-				component.setActive(planetItemModel.active);
-				component.setSize(planetItemModel.size);
-				PlanetButton planetButton = gameObject.AddComponent<PlanetButton>();
+				itemObject = (GameObject)Instantiate(planetResource);
+				addIndicatorForObject(itemObject, isPlanet: true);
+				PlanetGravity planetGravity = itemObject.GetComponent<PlanetGravity>();
+				planetGravity.setActive(planetItemModel.active);
+				planetGravity.setSize(planetItemModel.size);
+				PlanetButton planetButton = itemObject.AddComponent<PlanetButton>();
 				planetButton.activateSound = planetActivateSound;
 				planetButton.deactivateSound = planetDeactivateSound;
-				levelItems.planets.Add((Planet)component);
-				cameraFollowScript.addObject(gameObject.transform);
-				PlanetCreator planetCreator = (PlanetCreator)gameObject.GetComponentInChildren(typeof(PlanetCreator));
+				levelItems.planets.Add(planetGravity);
+				cameraFollowScript.addObject(itemObject.transform);
+				PlanetCreator planetCreator = (PlanetCreator)itemObject.GetComponentInChildren(typeof(PlanetCreator));
 				planetCreator.model = planetItemModel;
 				planetCreator.generateTexture();
 				if (planetItemModel.planetMode == PlanetMode.striped)
 				{
-					gameObject.transform.Rotate(UnityEngine.Random.Range(-25f, 25f), UnityEngine.Random.Range(-15f, 15f), -90f);
+					itemObject.transform.Rotate(UnityEngine.Random.Range(-25f, 25f), UnityEngine.Random.Range(-15f, 15f), -90f);
 				}
 			}
 			if (item.GetType() == typeof(BlackHoleItemModel))
 			{
-				gameObject = (GameObject)UnityEngine.Object.Instantiate(blackHoleResource);
-				BlackHole component2 = gameObject.GetComponent<BlackHole>();
-				component2.model = (BlackHoleItemModel)item;
-				component2.scaleBlackHole();
-				levelItems.blackHoles.Add(component2);
-				cameraFollowScript.addObject(gameObject.transform);
+				itemObject = (GameObject)Instantiate(blackHoleResource);
+				BlackHole blackHole = itemObject.GetComponent<BlackHole>();
+				blackHole.model = (BlackHoleItemModel)item;
+				blackHole.scaleBlackHole();
+				levelItems.blackHoles.Add(blackHole);
+				cameraFollowScript.addObject(itemObject.transform);
 			}
 			if (item.GetType() == typeof(MeteoriteSwarmItemModel))
 			{
 				MeteoriteSwarmItemModel meteoriteModel = (MeteoriteSwarmItemModel)item;
-				gameObject = (GameObject)UnityEngine.Object.Instantiate(meteoriteSwarmResource);
-				MeteoriteSwarm component3 = gameObject.GetComponent<MeteoriteSwarm>();
-				component3.model = meteoriteModel;
-				levelItems.meteoriteSwarms.Add(component3);
+				itemObject = (GameObject)Instantiate(meteoriteSwarmResource);
+				MeteoriteSwarm meteoriteSwarm = itemObject.GetComponent<MeteoriteSwarm>();
+				meteoriteSwarm.model = meteoriteModel;
+				levelItems.meteoriteSwarms.Add(meteoriteSwarm);
 			}
 			if (item.GetType() == typeof(GroupItemModel))
 			{
-				gameObject = new GameObject();
+				itemObject = new GameObject();
 			}
-			if (gameObject != null)
+			if (itemObject != null)
 			{
-				gameObject.transform.parent = parent;
-				gameObject.transform.localPosition = new Vector2(item.position.x, item.position.y);
-				foreach (string component4 in item.components)
+				itemObject.transform.parent = parent;
+				itemObject.transform.localPosition = new Vector2(item.position.x, item.position.y);
+				foreach (string component in item.components)
 				{
-					GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(component4));
-					if (gameObject2 != null)
+					GameObject componentObject = (GameObject)Instantiate(Resources.Load(component));
+					if (componentObject != null)
 					{
-						Vector3 localPosition = gameObject.transform.localPosition;
-						localPosition.z = gameObject2.transform.localPosition.z;
-						gameObject2.transform.parent = parent;
-						gameObject2.transform.localPosition = localPosition;
+						Vector3 localPosition = itemObject.transform.localPosition;
+						localPosition.z = componentObject.transform.localPosition.z;
+						componentObject.transform.parent = parent;
+						componentObject.transform.localPosition = localPosition;
 					}
 				}
-				applyBehaviours(gameObject, item);
-				createItems(item.children, gameObject.transform);
+				applyBehaviours(itemObject, item);
+				createItems(item.children, itemObject.transform);
 			}
 		}
 		GameModel.Instance.currentLevelItems = levelItems;
@@ -509,10 +508,10 @@ public class GameController : MonoBehaviour
 		interfaceManager.hidePauseButton();
 		levelWon = true;
 		GravitySeeker gravitySeekerScript = GameModel.Instance.currentLevelItems.gravitySeekerScript;
-		PlayerEmotions component = gravitySeekerScript.GetComponent<PlayerEmotions>();
-		component.setLookTarget(interfaceManager.nextLevelButton.transform);
-		Statistics component2 = gravitySeekerScript.GetComponent<Statistics>();
-		GameModel.Instance.setCurrentLevelWon(component2.getDistanceTravelled(), getLevelTime());
+		PlayerEmotions playerEmotions = gravitySeekerScript.GetComponent<PlayerEmotions>();
+		playerEmotions.setLookTarget(interfaceManager.nextLevelButton.transform);
+		Statistics statistics = gravitySeekerScript.GetComponent<Statistics>();
+		GameModel.Instance.setCurrentLevelWon(statistics.getDistanceTravelled(), getLevelTime());
 		animatingCurtain = true;
 		curtain.show(0.3f, 0.6f).setOnComplete(onWonCurtainReady);
 	}
@@ -585,21 +584,21 @@ public class GameController : MonoBehaviour
 
 	private void handleOutOfScope()
 	{
-		if (GameModel.Instance.currentLevelItems != null && !animatingCurtain && !(GameModel.Instance.currentLevelItems.gravitySeekerScript == null) && !isPaused)
+		if (GameModel.Instance.currentLevelItems != null && !animatingCurtain && GameModel.Instance.currentLevelItems.gravitySeekerScript != null && !isPaused)
 		{
-			float num = Vector3.Distance(GameModel.Instance.currentLevelItems.gravitySeekerScript.transform.position, _levelBounds.center);
-			if (num < minDistance)
+			float distance = Vector3.Distance(GameModel.Instance.currentLevelItems.gravitySeekerScript.transform.position, _levelBounds.center);
+			if (distance < minDistance)
 			{
 				curtain.adjustColor(0f);
 				return;
 			}
-			float num2 = (num - minDistance) / (maxDistance - minDistance);
-			if (num2 > 1f)
+			float darkness = (distance - minDistance) / (maxDistance - minDistance);
+			if (darkness > 1f)
 			{
-				num2 = 1f;
+				darkness = 1f;
 				levelFailed();
 			}
-			curtain.adjustColor(num2);
+			curtain.adjustColor(darkness);
 		}
 	}
 
