@@ -29,7 +29,7 @@ public class GyroController : MonoBehaviour
 		Input.gyro.enabled = true;
 		gyroAttitude = Input.gyro.attitude;
 		AttachGyro();
-		LeanTween.value(base.gameObject, setNewFadeValue, 0f, 1f, fadeInTime).setEase(LeanTweenType.easeInOutSine);
+		LeanTween.value(gameObject, setNewFadeValue, 0f, 1f, fadeInTime).setEase(LeanTweenType.easeInOutSine);
 	}
 
 	protected void Update()
@@ -41,7 +41,7 @@ public class GyroController : MonoBehaviour
 
 	private void handleRotation()
 	{
-		base.transform.rotation = Quaternion.Slerp(base.transform.rotation, cameraBase * (ConvertRotation(referanceRotation * gyroAttitude) * Quaternion.identity), fadeIn);
+		transform.rotation = Quaternion.Slerp(transform.rotation, cameraBase * (ConvertRotation(referanceRotation * gyroAttitude) * Quaternion.identity), fadeIn);
 	}
 
 	private void setNewFadeValue(float newFadeValue)
@@ -61,14 +61,14 @@ public class GyroController : MonoBehaviour
 	{
 		if (onlyHorizontal)
 		{
-			Vector3 vector = gyroAttitude * -Vector3.forward;
-			vector.z = 0f;
-			if (vector == Vector3.zero)
+			Vector3 forward = gyroAttitude * -Vector3.forward;
+			forward.z = 0f;
+			if (forward == Vector3.zero)
 			{
 				calibration = Quaternion.identity;
 				return;
 			}
-			calibration = Quaternion.FromToRotation(baseOrientationRotationFix * Vector3.up, vector);
+			calibration = Quaternion.FromToRotation(baseOrientationRotationFix * Vector3.up, forward);
 		}
 		else
 		{
@@ -80,7 +80,7 @@ public class GyroController : MonoBehaviour
 	{
 		if (onlyHorizontal)
 		{
-			Vector3 forward = base.transform.forward;
+			Vector3 forward = transform.forward;
 			forward.y = 0f;
 			if (forward == Vector3.zero)
 			{
@@ -93,13 +93,13 @@ public class GyroController : MonoBehaviour
 		}
 		else
 		{
-			cameraBase = base.transform.rotation;
+			cameraBase = transform.rotation;
 		}
 	}
 
 	private static Quaternion ConvertRotation(Quaternion q)
 	{
-		return new Quaternion(q.x, q.y, 0f - q.z, 0f - q.w);
+		return new Quaternion(q.x, q.y, -q.z, -q.w);
 	}
 
 	private void ResetBaseOrientation()
@@ -115,9 +115,9 @@ public class GyroController : MonoBehaviour
 
 	private void handleAndroidRotation()
 	{
-		float y = base.transform.rotation.eulerAngles.y - gyroRotationRate.y * 57.29578f * Time.deltaTime;
-		Quaternion quaternion = cameraBase * (ConvertRotation(referanceRotation * gyroAttitude) * Quaternion.identity);
-		quaternion = Quaternion.Euler(quaternion.eulerAngles.x, y, quaternion.eulerAngles.z);
-		base.transform.rotation = Quaternion.Slerp(base.transform.rotation, quaternion, fadeIn);
+		float y = transform.rotation.eulerAngles.y - gyroRotationRate.y * Mathf.Rad2Deg * Time.deltaTime;
+		Quaternion rotation = cameraBase * (ConvertRotation(referanceRotation * gyroAttitude) * Quaternion.identity);
+		rotation = Quaternion.Euler(rotation.eulerAngles.x, y, rotation.eulerAngles.z);
+		transform.rotation = Quaternion.Slerp(transform.rotation, rotation, fadeIn);
 	}
 }

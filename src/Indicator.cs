@@ -69,7 +69,7 @@ public class Indicator : MonoBehaviour
 			if (targetActive)
 			{
 				targetActive = false;
-				LeanTween.value(base.gameObject, updateSpriteColor, sprite.color.a, 0f, 0.3f);
+				LeanTween.value(gameObject, updateSpriteColor, sprite.color.a, 0f, 0.3f);
 			}
 		}
 		else
@@ -91,18 +91,18 @@ public class Indicator : MonoBehaviour
 
 	private void updateVisibility()
 	{
-		bool flag = isVisible();
-		if (flag != visible)
+		bool targetVisible = isVisible();
+		if (targetVisible != visible)
 		{
-			visible = flag;
-			LeanTween.cancel(base.gameObject);
+			visible = targetVisible;
+			LeanTween.cancel(gameObject);
 			if (visible)
 			{
-				LeanTween.value(base.gameObject, updateSpriteColor, sprite.color.a, 0f, 0.3f);
+				LeanTween.value(gameObject, updateSpriteColor, sprite.color.a, 0f, 0.3f);
 			}
 			else
 			{
-				LeanTween.value(base.gameObject, updateSpriteColor, sprite.color.a, 1f, 0.05f);
+				LeanTween.value(gameObject, updateSpriteColor, sprite.color.a, 1f, 0.05f);
 			}
 		}
 	}
@@ -162,16 +162,16 @@ public class Indicator : MonoBehaviour
 			}
 			pos.x = borderPos.x;
 		}
-		base.gameObject.transform.position = pos + offset;
+		gameObject.transform.position = pos + offset;
 	}
 
 	private bool isVisible()
 	{
 		targetScreenPosition = Camera.main.WorldToScreenPoint(target.position);
 		isLeftOut = targetScreenPosition.x < 0f;
-		isRightOut = targetScreenPosition.x > (float)Screen.width;
+		isRightOut = targetScreenPosition.x > Screen.width;
 		isBottomOut = targetScreenPosition.y < 0f;
-		isTopOut = targetScreenPosition.y > (float)Screen.height;
+		isTopOut = targetScreenPosition.y > Screen.height;
 		return !(isLeftOut || isRightOut || isBottomOut || isTopOut);
 	}
 }
