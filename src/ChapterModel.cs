@@ -5,7 +5,7 @@ using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Converters;
 
 public class ChapterModel {
-    const string levelsFolder = "Chapters/";
+    const string chaptersFolder = "Chapters/";
 
     private int chapterIndex;
 
@@ -97,7 +97,7 @@ public class ChapterModel {
     }
 
     private static TextAsset loadTextAsset(string filename) {
-        return ExtensionMethods.loadTextAsset(levelsFolder + filename);
+        return ExtensionMethods.loadTextAsset(chaptersFolder + filename);
     }
 
     public LevelModel levelForIndex(int index) {

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class ThemeModel
 {
-	private const String levelsFolder = "Themes/";
+	private const String themesFolder = "Themes/";
 	
 	public Color background;
 	public Color planet_a;
@@ -24,7 +24,7 @@ public class ThemeModel
 		TextAsset textAsset = null;
 		try
 		{
-			textAsset = (TextAsset)Resources.Load(levelsFolder + filename, typeof(TextAsset));
+			textAsset = (TextAsset)Resources.Load(themesFolder + filename, typeof(TextAsset));
 		}
 		catch (Exception e)
 		{
@@ -37,7 +37,7 @@ public class ThemeModel
 			return null;
 		}
 
-		ThemeModel theme_model = new ThemeModel();
+		ThemeModel themeModel = new ThemeModel();
 		StringReader reader = new StringReader(textAsset.text);
 
 		char separator = ':';
@@ -49,30 +49,30 @@ public class ThemeModel
 			
 			string[] parts = line.Split(separator);
 
-			Color stc = parts[1].Trim().HexStringToColor();
+			Color color = parts[1].Trim().HexStringToColor();
 			if (parts[0].Equals("background")) {
-				theme_model.background = stc;
+				themeModel.background = color;
 			} else if (parts[0].Equals("planet_a")) {
-				theme_model.planet_a = stc;
+				themeModel.planet_a = color;
 			} else if (parts[0].Equals("planet_b")) {
-				theme_model.planet_b = stc;
+				themeModel.planet_b = color;
 			} else if (parts[0].Equals("planet_c")) {
-				theme_model.planet_c = stc;
+				themeModel.planet_c = color;
 			} else if (parts[0].Equals("coin_a")) {
-				theme_model.coin_a = stc;
+				themeModel.coin_a = color;
 			} else if (parts[0].Equals("coin_b")) {
-				theme_model.coin_b = stc;
+				themeModel.coin_b = color;
 			} else if (parts[0].Equals("hero_a")) {
-				theme_model.hero_a = stc;
+				themeModel.hero_a = color;
 			} else if (parts[0].Equals("hero_b")) {
-				theme_model.hero_b = stc;
+				themeModel.hero_b = color;
 			} else if (parts[0].Equals("hero_c")) {
-				theme_model.hero_c = stc;
+				themeModel.hero_c = color;
 			} else if (parts[0].Equals("hero_d")) {
-				theme_model.hero_d = stc;
+				themeModel.hero_d = color;
 			}
 		}
 
-		return theme_model;
+		return themeModel;
 	}
 }
