@@ -5,25 +5,25 @@ public class PagedDragHandler : DragHandler
 {
 	public Action dragEndCallback;
 	public Action dragStartCallback;
-	public Action<Int32> willMoveToPageCallback;
-	public Action<Int32> didMoveToPageCallback;
+	public Action<int> willMoveToPageCallback;
+	public Action<int> didMoveToPageCallback;
 	
-	public Int32 numberOfPages = 1;
-	public Single pageWidth;
-	public Single pageChangeThreshold;
-	public Single pageScrollThreshold;
+	public int numberOfPages = 1;
+	public float pageWidth;
+	public float pageChangeThreshold;
+	public float pageScrollThreshold;
 	
-	Int32 targetPage;
-	Int32 currentPage = -1;
+	int targetPage;
+	int currentPage = -1;
 	LeanTweenType showPageEasing = LeanTweenType.easeOutBack;
 	Vector3 lastDelta;
 	
-	public Int32 getCurrentPage()
+	public int getCurrentPage()
 	{
 		return currentPage;
 	}
 	
-	public Int32 getTargetPage()
+	public int getTargetPage()
 	{
 		return targetPage;
 	}
@@ -65,7 +65,7 @@ public class PagedDragHandler : DragHandler
 	{
 		if (dragging)
 		{
-			Int32 page = pageForPosition(-transform.localPosition.x);
+			int page = pageForPosition(-transform.localPosition.x);
 			
 			if (Mathf.Abs(delta.x) > pageChangeThreshold && Mathf.Abs(delta.x) < pageWidth)
 			{
@@ -84,7 +84,7 @@ public class PagedDragHandler : DragHandler
 		base.handleDragEnd ();
 	}
 	
-	public Single positionForPage(Int32 page)
+	public float positionForPage(int page)
 	{
 		page = Mathf.Min(numberOfPages - 1, page);
 		page = Mathf.Max(0, page);
@@ -92,15 +92,15 @@ public class PagedDragHandler : DragHandler
 		return page * pageWidth;
 	}
 	
-	Int32 pageForPosition(Single position)
+	int pageForPosition(float position)
 	{
-		Single minDiff = Single.PositiveInfinity;
-		Int32 page = 0;
+		float minDiff = float.PositiveInfinity;
+		int page = 0;
 		
-		for (Int32 i = 0; i < numberOfPages; i++)
+		for (int i = 0; i < numberOfPages; i++)
 		{
-			Single curPos = positionForPage(i);
-			Single diff = Mathf.Abs(position - curPos);
+			float curPos = positionForPage(i);
+			float diff = Mathf.Abs(position - curPos);
 			
 			if (diff < minDiff)
 			{
@@ -129,7 +129,7 @@ public class PagedDragHandler : DragHandler
 			didMoveToPageCallback(currentPage);
 	}
 	
-	public void showPageInstant(Int32 page)
+	public void showPageInstant(int page)
 	{
 		page = Mathf.Max(0, page);
 		page = Mathf.Min(numberOfPages - 1, page);
@@ -138,7 +138,7 @@ public class PagedDragHandler : DragHandler
 		gameObject.transform.setLocalX(-positionForPage(targetPage));
 	}
 	
-	public void showPage(Int32 page, Single duration = 0.5f)
+	public void showPage(int page, float duration = 0.5f)
 	{
 		page = Mathf.Max(0, page);
 		page = Mathf.Min(numberOfPages - 1, page);

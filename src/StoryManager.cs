@@ -31,13 +31,13 @@ public class StoryManager : MonoBehaviour
 	
 	void moveAwayStars()
 	{
-		for (Int32 i = 0; i < menuStars.Count; i++)
+		for (int i = 0; i < menuStars.Count; i++)
 		{
 			BeatManager.increaseLevel();
 			
 			GameObject obj = menuStars[i];
 			
-			Single scale = UnityEngine.Random.Range(0.5f, 0.7f);
+			float scale = UnityEngine.Random.Range(0.5f, 0.7f);
 			
 			LeanTween.scale(obj, new Vector3(scale, scale, scale), 0.9f).setEase(LeanTweenType.easeInOutSine).setRepeat(5).setLoopPingPong().setOnComplete(moveStar).setOnCompleteParam(i).setDelay((menuStars.Count - i) * 0.2f);
 		}
@@ -52,14 +52,14 @@ public class StoryManager : MonoBehaviour
 		dragHandler.showPage(1, 1.2f);
 	}
 	
-	void onMovedToPage(Int32 page)
+	void onMovedToPage(int page)
 	{
 		dragHandler.didMoveToPageCallback = null;
 		
 		GameObject obj = menuStars[0];
 		
 		LeanTween.cancel(obj);
-		Single scale = 1.3f;
+		float scale = 1.3f;
 		LeanTween.scale(obj, new Vector3(scale, scale, scale), 0.3f).setEase(LeanTweenType.easeInOutSine).setOnComplete(implode);
 	}
 	
@@ -78,11 +78,11 @@ public class StoryManager : MonoBehaviour
 		
 		LevelChapterItem chapterItem = (LevelChapterItem)chapterItems[1];
 		
-		for (Int32 i = 0; i < chapterModel.levels.Count; i++)
+		for (int i = 0; i < chapterModel.levels.Count; i++)
 		{
 			LevelModel level = chapterModel.levels[i];
 			
-			Int32 numberOfCoins = 0;
+			int numberOfCoins = 0;
 			
 			foreach (ItemModel item in level.itemModels)
 			{
@@ -90,29 +90,29 @@ public class StoryManager : MonoBehaviour
 					numberOfCoins++;
 			}
 			
-			Single minRndDegree = -5/180.0f * Mathf.PI;
-			Single maxRndDegree = 10/180.0f * Mathf.PI;
+			float minRndDegree = -5/180.0f * Mathf.PI;
+			float maxRndDegree = 10/180.0f * Mathf.PI;
 			
 			
 			Vector3 origPos = chapterItem.getPositions()[i];
 			origPos.x += obj.transform.localPosition.x;
 			
 			//Instantiate coins
-			for (Int32 j = 0; j < numberOfCoins; j++)
+			for (int j = 0; j < numberOfCoins; j++)
 			{
-				GameObject coin = (GameObject)MonoBehaviour.Instantiate(asset);
+				GameObject coin = (GameObject)Instantiate(asset);
 				coin.transform.parent = container.transform;
 				coin.transform.position = obj.transform.position;
 				
 				Vector3 coinPos = origPos;
-				Single radius = 1.0f;
+				float radius = 1.0f;
 				
-				Single degree = 2*Mathf.PI * j / numberOfCoins;
+				float degree = 2*Mathf.PI * j / numberOfCoins;
 				degree += UnityEngine.Random.Range(minRndDegree, maxRndDegree);
 				coinPos.x += Mathf.Cos(degree) * radius;
 				coinPos.y += Mathf.Sin(degree) * radius;
 				
-				Single duration = UnityEngine.Random.Range(0.8f, 1.2f);
+				float duration = UnityEngine.Random.Range(0.8f, 1.2f);
 				
 				LeanTween.moveLocal(coin, origPos, 0.4f + duration).setDelay(duration).setEase(LeanTweenType.easeInOutSine);
 				LeanTween.scale(coin, Vector3.zero, 0.4f + duration).setDelay(duration).setEase(LeanTweenType.easeInOutSine);
@@ -150,7 +150,7 @@ public class StoryManager : MonoBehaviour
 	
 	void moveStar(object obj)
 	{
-		Int32 x = (Int32)obj;
+		int x = (int)obj;
 		GameObject star = menuStars[x];
 		
 		heroEmotions.setNewTargetInterval(2.2f);
@@ -159,11 +159,11 @@ public class StoryManager : MonoBehaviour
 		heroEmotions.mouthScript.cry();
 		
 		
-		Single duration = UnityEngine.Random.Range(1.2f, 1.6f);
+		float duration = UnityEngine.Random.Range(1.2f, 1.6f);
 		
-		Single length = dragHandler.positionForPage(x + 1);
+		float length = dragHandler.positionForPage(x + 1);
 		
-		Single radians = x * 2.0f * Mathf.PI / starPositions.Length;
+		float radians = x * 2.0f * Mathf.PI / starPositions.Length;
 		
 		Vector2 to = new Vector2(Mathf.Cos(radians) * length, Mathf.Sin(radians) * length);
 		LTDescr descr = LeanTween.moveLocal(star, to, duration).setOnComplete(onStarMoved).setOnCompleteParam(x);
@@ -172,7 +172,7 @@ public class StoryManager : MonoBehaviour
 		
 		if (x == 0)
 		{
-			Single scale = 1.0f;
+			float scale = 1.0f;
 			LeanTween.scale(star, new Vector3(scale, scale, scale), 1.2f).setEase(LeanTweenType.easeInOutSine).setRepeat(-1).setLoopPingPong();
 			showFirstPage();
 		}
@@ -180,11 +180,11 @@ public class StoryManager : MonoBehaviour
 	
 	void onStarMoved(object obj)
 	{
-		Int32 id = (Int32)obj;
+		int id = (int)obj;
 		GameObject star = menuStars[id];
 		
 		if (id != 0)
-			UnityEngine.GameObject.Destroy(star);
+			Destroy(star);
 	}
 	
 	void addStars()
@@ -193,7 +193,7 @@ public class StoryManager : MonoBehaviour
 		
 		UnityEngine.Object starAsset = Resources.Load("MenuStar");
 		
-		for (Int32 i = 0; i < starPositions.Length; i++)
+		for (int i = 0; i < starPositions.Length; i++)
 		{
 			GameObject starObj = (GameObject)Instantiate(starAsset);
 			starObj.transform.parent = container.transform;
