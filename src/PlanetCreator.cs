@@ -79,7 +79,7 @@ public class PlanetCreator : MonoBehaviour {
 		texture.Apply();
 		
 		
-		MeshRenderer meshRenderer = (MeshRenderer) gameObject.GetComponent<MeshRenderer>();
+		MeshRenderer meshRenderer = gameObject.GetComponent<MeshRenderer>();
 		
 		meshRenderer.sharedMaterial.mainTexture = texture;
 	}
@@ -106,7 +106,7 @@ public class PlanetCreator : MonoBehaviour {
 		}
 		
 		texture.Apply();
-		MeshRenderer meshRenderer = (MeshRenderer) gameObject.GetComponent<MeshRenderer>();
+		MeshRenderer meshRenderer = gameObject.GetComponent<MeshRenderer>();
 		meshRenderer.sharedMaterial.mainTexture = texture;
 	}
 	
@@ -155,7 +155,7 @@ public class PlanetCreator : MonoBehaviour {
 		
 		texture.Apply();
 		
-		MeshRenderer meshRenderer = (MeshRenderer) gameObject.GetComponent<MeshRenderer>();
+		MeshRenderer meshRenderer = gameObject.GetComponent<MeshRenderer>();
 		meshRenderer.sharedMaterial.mainTexture = texture;
 	}
 	

@@ -16,8 +16,7 @@ public class PositionConverter : JsonConverter {
         JToken obj = JToken.Load(reader);
         
         if (obj.Type == JTokenType.Object) {
-            JToken json = (JToken) obj;
-            Vector2 vector = new Vector2((float)json["x"], (float)json["y"]);
+            Vector2 vector = new Vector2((float)obj["x"], (float)obj["y"]);
             return vector;
         }
 
